@@ -49,10 +49,10 @@ namespace CanaryLauncherUpdate
         [Fact]
         public void ConformanceRunWithWrongExpectationFails()
         {
-            string root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            foreach (string file in Directory.GetFiles(ShippedFolder(), "*", SearchOption.AllDirectories))
+            string shipped = ShippedFolder(), root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            foreach (string file in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
             {
-                string copy = Path.Combine(root, Path.GetRelativePath(ShippedFolder(), file));
+                string copy = Path.Combine(root, Path.GetRelativePath(shipped, file));
                 Directory.CreateDirectory(Path.GetDirectoryName(copy));
                 File.Copy(file, copy);
             }
